@@ -2,7 +2,7 @@
  * Reads command-line options, then speaks the text through the default audio output or writes it
  * to a 16-bit mono wave file at the chosen sample rate. Main sets the shared QuietMode flag first,
  * then parses -t, -o and -r, each taking the next argument as its value. Failures go through
- * ErrorMessage; argument failures also exit with codes 1 to 3.
+ * ErrorMessage and exit with codes 1 to 3; a failed wave file exits with 2, as -o does.
  */
 using System;
 using System.IO;
@@ -106,6 +106,7 @@ namespace RoboVoicer
                     {
                         // Shows the exception's full text, including its stack trace.
                         ErrorMessage(e.ToString());
+                        Environment.Exit(2);
                     }
                 }
                 else
@@ -113,6 +114,7 @@ namespace RoboVoicer
                     // Without -o the sample rate is not used.
                     theSynth.Speak(theText);
                 }
+                theSynth.Dispose();
             }
             else
             {

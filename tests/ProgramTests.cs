@@ -51,7 +51,8 @@ public class ProgramTests
     [InlineData(3, "-t", "Hello", "-r")]
     [InlineData(3, "-t", "Hello", "-r", "fast")]
     [InlineData(3, "-t", "")]
-    public void ArgumentErrorsExitWithTheirCode(int aCode, params string[] aArgs)
+    [InlineData(2, "-t", "Hello", "-o", "/dev/null/out.wav")]
+    public void FailuresExitWithTheirCode(int aCode, params string[] aArgs)
     {
         Assert.Equal(aCode, Run(aArgs));
     }

@@ -25,7 +25,7 @@ namespace System.Speech.AudioFormat
 
 namespace System.Speech.Synthesis
 {
-    public class SpeechSynthesizer
+    public class SpeechSynthesizer : IDisposable
     {
         private string SoxOutput = "-d";
         public void SetOutputToWaveFile(string aPath, SpeechAudioFormatInfo aFormat)
@@ -44,6 +44,10 @@ namespace System.Speech.Synthesis
             {
                 File.Delete(theSpoken);
             }
+        }
+        // Speak leaves nothing open, so there is nothing to release.
+        public void Dispose()
+        {
         }
         private static void Run(string aTool, string aArguments, string aInput)
         {
